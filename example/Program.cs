@@ -28,29 +28,25 @@ for (string line = ""; line != null && line != "quit"; line = Console.ReadLine()
     {
         sim.Singal(sim.messageButtons[button - 1], sim.messageButtons[button - 1].signalText);
     }
-    else if (words[0] == "options")
+    else if (words[0] == "options" || words[0] == "check" || words[0] == "hold")
     {
-        options.Initialize();
-    }
-    else if (words[0] == "check" || words[0] == "hold")
-    {
-        int n = int.Parse(words[1]) - 1;
-        if (words[0] == "check")
+        if (words[0] == "options")
         {
-            options.Tabs[0].items.OfType<OpCheckBox>().ElementAt(n).Click();
+            options.Initialize();
         }
         else
         {
-            options.Tabs[0].items.OfType<OpHoldButton>().ElementAt(n)._filled = 1f;
+            int n = int.Parse(words[1]) - 1;
+            if (words[0] == "check")
+            {
+                options.Tabs[0].items.OfType<OpCheckBox>().ElementAt(n).Click();
+            }
+            else
+            {
+                options.Tabs[0].items.OfType<OpHoldButton>().ElementAt(n)._filled = 1f;
+            }
+            options.Update();
         }
-        options.Update();
-    }
-    else if (words[0] == "save")
-    {
-        rainWorld.progression.SaveToDisk(saveCurrentState: true, saveMaps: false, saveMiscProg: false);
-    }
-    if (words[0] == "options" || words[0] == "check" || words[0] == "hold")
-    {
         int checkBox = 0, holdButton = 0;
         foreach (var item in options.Tabs[0].items)
         {
@@ -62,6 +58,10 @@ for (string line = ""; line != null && line != "quit"; line = Console.ReadLine()
                 _ => ""
             });
         }
+    }
+    else if (words[0] == "save")
+    {
+        rainWorld.progression.SaveToDisk(saveCurrentState: true, saveMaps: false, saveMiscProg: false);
     }
 
     sim.Update();

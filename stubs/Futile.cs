@@ -20,7 +20,7 @@ public class FAtlasManager
     /// <summary>The loaded atlas of that name, or null when none is loaded.</summary>
     public FAtlas GetAtlasWithName(string name) => atlases.TryGetValue(name, out var atlas) ? atlas : null;
 
-    public void LoadImage(string name, byte[] imageData)
+    internal void LoadImage(string name, byte[] imageData)
     {
         atlases[name] = new FAtlas { name = name, imageData = imageData };
     }
