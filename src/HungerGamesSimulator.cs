@@ -690,99 +690,99 @@ namespace HGSEngine
             // everything above here saves endings, everything below wipes them
             else
             {
-                if (beaten_FM_PATH && text.Contains("FMCOMPLETE"))
+                if (text.Contains("FMCOMPLETE"))
                 {
                     text = text.Replace("<svA>FMCOMPLETE<svB>", "");
                     beaten_FM_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Family ending.. unsaved?");
                 }
-                if (beaten_MT_PATH && text.Contains("MTCOMPLETE"))
+                if (text.Contains("MTCOMPLETE"))
                 {
                     text = text.Replace("<svA>MTCOMPLETE<svB>", "");
                     beaten_MT_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Mates ending.. unsaved?");
                 }
-                if (beaten_HB_PATH && text.Contains("HBCOMPLETE"))
+                if (text.Contains("HBCOMPLETE"))
                 {
                     text = text.Replace("<svA>HBCOMPLETE<svB>", "");
                     beaten_HB_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Hunting Buddies ending.. unsaved?");
                 }
-                if (beaten_EC_PATH && text.Contains("ECCOMPLETE"))
+                if (text.Contains("ECCOMPLETE"))
                 {
                     text = text.Replace("<svA>ECCOMPLETE<svB>", "");
                     beaten_EC_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Echo ending.. unsaved?");
                 }
-                if (beaten_BOUND_PATH && text.Contains("BOUNDCOMPLETE"))
+                if (text.Contains("BOUNDCOMPLETE"))
                 {
                     text = text.Replace("<svA>BOUNDCOMPLETE<svB>", "");
                     beaten_BOUND_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Bound ending.. unsaved?");
                 }
-                if (beaten_COMFORT_PATH && text.Contains("COMFORTCOMPLETE"))
+                if (text.Contains("COMFORTCOMPLETE"))
                 {
                     text = text.Replace("<svA>COMFORTCOMPLETE<svB>", "");
                     beaten_COMFORT_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Comfort ending.. unsaved?");
                 }
-                if (beaten_MAIN_PATH && text.Contains("MAINCOMPLETE"))
+                if (text.Contains("MAINCOMPLETE"))
                 {
                     text = text.Replace("<svA>MAINCOMPLETE<svB>", "");
                     beaten_MAIN_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Main ending.. unsaved?");
                 }
-                if (beaten_TRIO_PATH && text.Contains("TRIOCOMPLETE"))
+                if (text.Contains("TRIOCOMPLETE"))
                 {
                     text = text.Replace("<svA>TRIOCOMPLETE<svB>", "");
                     beaten_TRIO_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Trio ending.. unsaved?");
                 }
-                if (beaten_PEACEATLAST_PATH && text.Contains("PEACEATLASTCOMPLETE"))
+                if (text.Contains("PEACEATLASTCOMPLETE"))
                 {
                     text = text.Replace("<svA>PEACEATLASTCOMPLETE<svB>", "");
                     beaten_PEACEATLAST_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Peace At Last ending.. unsaved?");
                 }
-                if (beaten_ASCENDED_PATH && text.Contains("ASCENDEDCOMPLETE"))
+                if (text.Contains("ASCENDEDCOMPLETE"))
                 {
                     text = text.Replace("<svA>ASCENDEDCOMPLETE<svB>", "");
                     beaten_ASCENDED_PATH = false;
                     base.Logger.Log(LogLevel.Info, "Ascended ending.. unsaved?");
                 }
-                if (COMPLETION && text.Contains("COMPLETECOMPLETE"))
+                if (text.Contains("COMPLETECOMPLETE"))
                 {
                     text = text.Replace("<svA>COMPLETECOMPLETE<svB>", "");
                     COMPLETION = false;
                     base.Logger.Log(LogLevel.Info, "Completion.. unsaved?");
                 }
-                if (corrUp && text.Contains("UPCOMPLETE"))
+                if (text.Contains("UPCOMPLETE"))
                 {
                     text = text.Replace("<svA>UPCOMPLETE<svB>", "");
                     corrUp = false;
                     base.Logger.Log(LogLevel.Info, "Beginning ending.. unsaved?");
                 }
-                if (C1 && text.Contains("<svA>C1<svB>"))
+                if (text.Contains("<svA>C1<svB>"))
                 {
                     text = text.Replace("<svA>C1<svB>", "");
                     C1 = false;
                     base.Logger.Log(LogLevel.Info, "C1 RESET");
                 }
-                if (C1B2 && text.Contains("<svA>C1B2<svB>"))
+                if (text.Contains("<svA>C1B2<svB>"))
                 {
                     text = text.Replace("<svA>C1B2<svB>", "");
                     C1B2 = false;
                     base.Logger.Log(LogLevel.Info, "C1B2 RESET");
 
                 }
-                if (C1B2T3 && text.Contains("<svA>C1B2T3<svB>"))
+                if (text.Contains("<svA>C1B2T3<svB>"))
                 {
                     text = text.Replace("<svA>C1B2T3<svB>", "");
                     C1B2T3 = false;
                     base.Logger.Log(LogLevel.Info, "C1B2T3 RESET");
 
                 }
-                if (C1T2 && text.Contains("<svA>C1T2<svB>"))
+                if (text.Contains("<svA>C1T2<svB>"))
                 {
                     text = text.Replace("<svA>C1T2<svB>", "");
                     C1T2 = false;
@@ -791,50 +791,48 @@ namespace HGSEngine
                 }
                 // This check matches without the closing <svB>, but the Replace still removes only
                 // the full wrapped marker.
-                if (C1T2B3 && text.Contains("<svA>C1T2B3"))
+                if (text.Contains("<svA>C1T2B3"))
                 {
                     text = text.Replace("<svA>C1T2B3<svB>", "");
                     C1T2B3 = false;
                     base.Logger.Log(LogLevel.Info, "C1T2B3 RESET");
 
                 }
-                if (T1 && text.Contains("<svA>T1<svB>"))
+                if (text.Contains("<svA>T1<svB>"))
                 {
                     text = text.Replace("<svA>T1<svB>", "");
                     T1 = false;
                     base.Logger.Log(LogLevel.Info, "T1 RESET");
 
                 }
-                if (T1B2 && text.Contains("<svA>T1B2<svB>"))
+                if (text.Contains("<svA>T1B2<svB>"))
                 {
                     text = text.Replace("<svA>T1B2<svB>", "");
                     T1B2 = false;
                     base.Logger.Log(LogLevel.Info, "T1B2 RESET");
 
                 }
-                if (T1B2C3 && text.Contains("<svA>T1B2C3<svB>"))
+                if (text.Contains("<svA>T1B2C3<svB>"))
                 {
                     text = text.Replace("<svA>T1B2C3<svB>", "");
                     T1B2C3 = false;
                     base.Logger.Log(LogLevel.Info, "T1B2C3 RESET");
 
                 }
-                if (T1C2 && text.Contains("<svA>T1C2<svB>"))
+                if (text.Contains("<svA>T1C2<svB>"))
                 {
                     text = text.Replace("<svA>T1C2<svB>", "");
                     T1C2 = false;
                     base.Logger.Log(LogLevel.Info, "T1C2 RESET");
 
                 }
-                if (T1C2B3 && text.Contains("<svA>T1C2B3<svB>"))
+                if (text.Contains("<svA>T1C2B3<svB>"))
                 {
                     text = text.Replace("<svA>T1C2B3<svB>", "");
                     T1C2B3 = false;
                     base.Logger.Log(LogLevel.Info, "T1C2B3 RESET");
 
                 }
-                // Runs after the removals above, since each removal is gated on its flag still
-                // being true.
                 ResetAllProgress();
                 // Clearing the flag here means only the first save after a reset request takes the
                 // wipe branch; later saves append markers again.

@@ -40,7 +40,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void OptionsUpdateCopiesTheCheckboxesInverted()
+    public void OptionsUpdateTurnsNightOnAndCreditsOffByTheirCheckboxes()
     {
         Host.OpenSim();
         var options = Host.Options;
@@ -48,12 +48,12 @@ public class PluginTests
         var checkBoxes = options.Tabs[0].items.OfType<OpCheckBox>().ToArray();
 
         options.Update();
-        Assert.True(HungerGamesSimulator.nightEnabled);
+        Assert.False(HungerGamesSimulator.nightEnabled);
         Assert.True(HungerGamesSimulator.creditsDisabled);
 
         checkBoxes[0].Click();
         options.Update();
-        Assert.False(HungerGamesSimulator.nightEnabled);
+        Assert.True(HungerGamesSimulator.nightEnabled);
         Assert.True(HungerGamesSimulator.creditsDisabled);
 
         checkBoxes[1].Click();
@@ -69,6 +69,8 @@ public class PluginTests
     {
         var sim = Host.OpenSim();
         Host.RainWorld.progression.currentSaveState.LoadGame("<svA>FMCOMPLETE<svB><svA>C1<svB>", new RainWorldGame());
+        // A flag cleared in the session, as the final path clears it, still has its marker wiped.
+        HungerGamesSimulator.beaten_FM_PATH = false;
         var options = Host.Options;
         options.Initialize();
         OpHoldButton[] HoldButtons() => options.Tabs[0].items.OfType<OpHoldButton>().ToArray();

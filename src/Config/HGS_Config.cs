@@ -28,8 +28,7 @@ class HGS_Config : OptionInterface
     public static bool SelectedResetButton = false;
     private OpHoldButton ResetButtonCheck;
     /// <summary>
-    /// This flag is static, so the confirm button is added at most once per session. Nothing shown
-    /// here ever clears it.
+    /// Set once the confirm button is added, so it is added at most once each time the tab is built.
     /// </summary>
     public static bool ResetButtonCreated = false;
     
@@ -81,6 +80,7 @@ class HGS_Config : OptionInterface
         // There is a single unnamed tab. createButton adds to Tabs[0] later, so that tab must
         // already exist.
         this.Tabs = new OpTab[] { new OpTab(this, "") };
+        ResetButtonCreated = false;
         {
             var opTab = Tabs[0];
             var array =
@@ -141,7 +141,7 @@ class HGS_Config : OptionInterface
         base.Update();
         // These values are copied into the simulator's static fields on every frame, so a changed
         // checkbox takes effect without saving.
-        SelectedNight = !NightToggle.Value;
+        SelectedNight = NightToggle.Value;
         HungerGamesSimulator.nightEnabled = SelectedNight;
         SelectedCredit = !CreditToggle.Value;
         HungerGamesSimulator.creditsDisabled = SelectedCredit;
