@@ -40,7 +40,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void OptionsUpdateTurnsNightOnAndCreditsOffByTheirCheckboxes()
+    public void OptionsUpdateTurnsNightModeAndCreditsOnByTheirCheckboxes()
     {
         Host.OpenSim();
         var options = Host.Options;
