@@ -1,22 +1,8 @@
-using RWCustom;
-using UnityEngine;
 using BepInEx;
 using Color = UnityEngine.Color;
-using Menu;
-using Menu.Remix.MixedUI;
 using HGSEngine.Config;
-using System;
-using System.Runtime.InteropServices;
-using HGSEngine;
-using System.Linq;
-using System.Runtime.CompilerServices;
-using HUD;
-using MoreSlugcats;
-using JollyCoop.JollyMenu;
 using BepInEx.Logging;
 using System.IO;
-using System.Security.Principal;
-using On.MoreSlugcats;
 using SlugName = On.MoreSlugcats.DatingSim;
 
 namespace HGSEngine

@@ -120,27 +120,6 @@ public class OptionInterface
     }
 }
 
-namespace RWCustom
-{
-    public static class Placeholder
-    {
-    }
-}
-
-namespace HUD
-{
-    public static class Placeholder
-    {
-    }
-}
-
-namespace JollyCoop.JollyMenu
-{
-    public static class Placeholder
-    {
-    }
-}
-
 namespace Menu
 {
     public class Menu

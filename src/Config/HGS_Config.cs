@@ -1,9 +1,4 @@
-using System;
-using System.Security;
-using System.Security.Permissions;
 using BepInEx;
-using Menu;
-using On;
 using UnityEngine;
 using Menu.Remix.MixedUI;
 

@@ -1,6 +1,3 @@
-using System;
-using System.Security;
-using System.Security.Permissions;
 using BepInEx;
 using BepInEx.Logging;
 namespace HGSEngine.InfoLogger;
