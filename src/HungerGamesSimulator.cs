@@ -282,33 +282,29 @@ namespace HGSEngine
             // takes the wipe branch. The flag is cleared here afterwards either way.
             if(resetProgress)
             {
-                if (resetProgress) self.manager.rainWorld.progression.SaveToDisk(saveCurrentState: true, saveMaps: false, saveMiscProg: false);
+                self.manager.rainWorld.progression.SaveToDisk(saveCurrentState: true, saveMaps: false, saveMiscProg: false);
                 resetProgress = false;
                 base.Logger.Log(LogLevel.Debug, "IT ACTUALLY RESET PROGRESS OMG PT1");
 
             }
             // The scene's own update runs first, and the frame advances come after it.
-            orig.Invoke(self);
+            orig(self);
 
             // A negative frame value switches the layer's animation off. Any value of zero or more
             // advances it once per update.
-            bool UpdateOVERLOAD = this.overlayFrame >= 0f;
-            if (UpdateOVERLOAD)
+            if (this.overlayFrame >= 0f)
             {
                 this.UpdateOverlayAnim();
             }
-            bool UpdateTEXToverload = this.textbarFrame >= 0f;
-            if (UpdateTEXToverload)
+            if (this.textbarFrame >= 0f)
             {
                 this.UpdateTextbarAnim();
             }
-            bool slugFrame = this.slugcatFrame >= 0f;
-            if (slugFrame)
+            if (this.slugcatFrame >= 0f)
             {
                 this.UpdateSlugcatAnim();
             }
-            bool otherFrame = this.otherFrame >= 0f;
-            if (otherFrame)
+            if (this.otherFrame >= 0f)
             {
                 this.UpdateOtherAnim();
             }

@@ -60,8 +60,8 @@ class HGS_Config : OptionInterface
                 };
                 opTab.AddItems(array);
             }
-            ResetButtonCheck.colorFill = new Color(1, 0f, 0f);;
-            ResetButtonCheck.colorEdge = new Color(0.21568628f, 0, 0f);;
+            ResetButtonCheck.colorFill = new Color(1, 0f, 0f);
+            ResetButtonCheck.colorEdge = new Color(0.21568628f, 0, 0f);
             // Empties the first hold button so it has to be held again after the confirm button
             // appears.
             ResetCheck._filled = 0f;
@@ -142,8 +142,7 @@ class HGS_Config : OptionInterface
         HungerGamesSimulator.creditsDisabled = SelectedCredit;
         // The exact comparison means only a fully filled button counts. A partial hold does
         // nothing.
-        var reset = ResetCheck._filled == 1f;
-        if (reset)
+        if (ResetCheck._filled == 1f)
         {
             createButton();
         }
@@ -151,10 +150,8 @@ class HGS_Config : OptionInterface
         // flag is set.
         if (ResetButtonCreated)
         {
-            var doReset = ResetButtonCheck._filled == 1f;
-            if (doReset)
+            if (ResetButtonCheck._filled == 1f)
             {
-                HGSEngine.InfoLogger.HGSEngine_InfoLogger logger = new HGSEngine.InfoLogger.HGSEngine_InfoLogger();
                 HungerGamesSimulator.resetProgress = true;
                 // Emptying the fill means another reset needs another full hold, and the flag is
                 // not set again on the next frame.
