@@ -3,7 +3,6 @@ using Color = UnityEngine.Color;
 using HGSEngine.Config;
 using BepInEx.Logging;
 using System.IO;
-using SlugName = On.MoreSlugcats.DatingSim;
 
 namespace HGSEngine
 {
@@ -275,7 +274,7 @@ namespace HGSEngine
             this.textbar.LoadFile("Content");
             this.textbar.sprite.SetElementByName(this.textbar.fileName);
         }
-        public void UpdateMod(SlugName.orig_Update orig, MoreSlugcats.DatingSim self)
+        public void UpdateMod(On.MoreSlugcats.DatingSim.orig_Update orig, MoreSlugcats.DatingSim self)
         {
             // While a reset is pending, the current state is saved before the scene updates. Any
             // SaveToString call this save makes happens while resetProgress is still true, so it
@@ -315,7 +314,7 @@ namespace HGSEngine
         /// "start.txt" are matched without regard to case. Any other entry is passed on as the next
         /// file unchanged.
         /// </summary>
-        public void SingalMod(SlugName.orig_Singal orig, MoreSlugcats.DatingSim self, Menu.MenuObject sender, string message)
+        public void SingalMod(On.MoreSlugcats.DatingSim.orig_Singal orig, MoreSlugcats.DatingSim self, Menu.MenuObject sender, string message)
         {
             for (int i = 0; i < self.messageButtons.Count; i++)
             {

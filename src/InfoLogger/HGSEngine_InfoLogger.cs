@@ -9,8 +9,8 @@ public class HGSEngine_InfoLogger : BaseUnityPlugin
     /// <summary>
     /// Sends a message at the given level to this plugin's BepInEx log source.
     /// </summary>
-    public void PleaseLogWhatITellYouTo(LogLevel logLevel, string String)
+    public void PleaseLogWhatITellYouTo(LogLevel logLevel, string message)
     {
-        Logger.Log(logLevel, String);
+        Logger.Log(logLevel, message);
     }
 }
