@@ -4,7 +4,7 @@ using Menu.Remix.MixedUI;
 
 namespace HGSEngine.Config;
 
-[BepInPlugin("evlezo.nightcatdatingsim", "Nightcat Dating Simulator", "0.5.7")]
+[BepInPlugin(HungerGamesSimulator.PLUGIN_GUID, HungerGamesSimulator.PLUGIN_NAME, HungerGamesSimulator.PLUGIN_VERSION)]
 class HGS_Config : OptionInterface
 {
     public static Configurable<bool> NightToggle;

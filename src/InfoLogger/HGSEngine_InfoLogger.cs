@@ -2,7 +2,7 @@ using BepInEx;
 using BepInEx.Logging;
 namespace HGSEngine.InfoLogger;
 
-[BepInPlugin("evlezo.nightcatdatingsim", "Nightcat Dating Simulator", "0.5.7")]
+[BepInPlugin(HungerGamesSimulator.PLUGIN_GUID, HungerGamesSimulator.PLUGIN_NAME, HungerGamesSimulator.PLUGIN_VERSION)]
 
 public class HGSEngine_InfoLogger : BaseUnityPlugin
 {
